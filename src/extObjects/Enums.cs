@@ -1,0 +1,20 @@
+namespace extObjects
+{
+    public enum oFormat
+    {
+        PDF,
+        TIFF
+    }
+
+    public enum oPager
+    {
+        SingleFile,
+        FilePerPage
+    }
+
+    public enum pgRange
+    {
+        All,
+        Selected
+    }
+}
