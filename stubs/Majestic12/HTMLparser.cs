@@ -73,7 +73,7 @@ namespace Majestic12
             bool close = sHTML[pos] == '/';
             if (close) pos++;
             int nameStart = pos;
-            while (pos < sHTML.Length && !char.IsWhiteSpace(sHTML[pos]) && sHTML[pos] != '>' && sHTML[pos] != '/') pos++;
+            pos = ScanTo(pos, ">/");
             chunk.sTag = sHTML.Substring(nameStart, pos - nameStart).ToLowerInvariant();
             chunk.bHashMode = true;
 
@@ -89,14 +89,13 @@ namespace Majestic12
                 }
                 selfClosing = false;
                 int attrStart = pos;
-                while (pos < sHTML.Length && !char.IsWhiteSpace(sHTML[pos]) && sHTML[pos] != '=' && sHTML[pos] != '>' && sHTML[pos] != '/') pos++;
+                pos = ScanTo(pos, "=>/");
                 string name = sHTML.Substring(attrStart, pos - attrStart).ToLowerInvariant();
-                while (pos < sHTML.Length && char.IsWhiteSpace(sHTML[pos])) pos++;
+                pos = SkipSpace(pos);
                 string value = "";
                 if (pos < sHTML.Length && sHTML[pos] == '=')
                 {
-                    pos++;
-                    while (pos < sHTML.Length && char.IsWhiteSpace(sHTML[pos])) pos++;
+                    pos = SkipSpace(pos + 1);
                     if (pos < sHTML.Length && (sHTML[pos] == '"' || sHTML[pos] == '\''))
                     {
                         int end = sHTML.IndexOf(sHTML[pos], pos + 1);
@@ -107,7 +106,7 @@ namespace Majestic12
                     else
                     {
                         int valueStart = pos;
-                        while (pos < sHTML.Length && !char.IsWhiteSpace(sHTML[pos]) && sHTML[pos] != '>') pos++;
+                        pos = ScanTo(pos, ">");
                         value = sHTML.Substring(valueStart, pos - valueStart);
                     }
                 }
@@ -144,6 +143,19 @@ namespace Majestic12
             if (sHTML[pos] != '<' || pos + 1 >= sHTML.Length) return false;
             char c = sHTML[pos + 1];
             return char.IsLetter(c) || c == '/' || c == '!';
+        }
+
+        // position of the first white space or stop character from pos on
+        private int ScanTo(int pos, string stops)
+        {
+            while (pos < sHTML.Length && !char.IsWhiteSpace(sHTML[pos]) && stops.IndexOf(sHTML[pos]) < 0) pos++;
+            return pos;
+        }
+
+        private int SkipSpace(int pos)
+        {
+            while (pos < sHTML.Length && char.IsWhiteSpace(sHTML[pos])) pos++;
+            return pos;
         }
 
         // text from start up to the marker; the position moves past the marker
