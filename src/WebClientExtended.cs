@@ -32,7 +32,7 @@ namespace GhostSaver
         protected override WebRequest GetWebRequest(Uri address)
         {
             myRequest = (HttpWebRequest) base.GetWebRequest(address);
-            myRequest.Method = Method;
+            myRequest.Method = Method ?? myRequest.Method;
             myRequest.CookieContainer = Cookies;
             return myRequest;
         }

@@ -37,8 +37,9 @@ namespace GhostSaver.Tests
             });
             try
             {
-                WebClientExtended client = new WebClientExtended { Method = "GET" };
+                WebClientExtended client = new WebClientExtended();
                 Assert.Equal("page0", client.DownloadString(url));
+                client.Method = "GET";
                 Assert.Equal("page1", client.DownloadString(url));
                 server.Wait(5000);
             }
