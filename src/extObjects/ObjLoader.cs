@@ -33,9 +33,9 @@ namespace extObjects
         public static object LoadFromXML(Type destType, string destPath)
         {
             XmlSerializer xmlSrl = new XmlSerializer(destType);
-            TextReader TW = new StreamReader(destPath);
-            var destObj = xmlSrl.Deserialize(TW);
-            TW.Close();
+            TextReader TR = new StreamReader(destPath);
+            var destObj = xmlSrl.Deserialize(TR);
+            TR.Close();
             return destObj;
         }
 
@@ -47,9 +47,9 @@ namespace extObjects
         public static List<T> LoadListFromXML<T>(ref List<T> destType, string destPath)
         {
             XmlSerializer xmlSrl = new XmlSerializer(typeof(List<T>));
-            TextReader TW = new StreamReader(destPath);
-            var destobj = xmlSrl.Deserialize(TW);
-            TW.Close();
+            TextReader TR = new StreamReader(destPath);
+            var destobj = xmlSrl.Deserialize(TR);
+            TR.Close();
             return (List<T>)destobj;
         }
 
