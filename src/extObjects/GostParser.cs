@@ -35,9 +35,9 @@ namespace extObjects
             var nodes = from n in doc.DocumentNode.DescendantNodes()
                         where ((!n.HasChildNodes) && (!n.InnerText.IsNullOrWhiteSpace()))
                         select n;
-            var nodes2 = from n in nodes where n.ParentNode.ChildNodes.Count != 1 select n;
+            var mixedNodes = from n in nodes where n.ParentNode.ChildNodes.Count != 1 select n;
 
-            foreach (var n in nodes2)
+            foreach (var n in mixedNodes)
             {
                 System.Console.WriteLine(n.InnerText.Trim());
             }
@@ -57,7 +57,7 @@ namespace extObjects
         {
             HTMLparser p = new HTMLparser(destHTML);
             HTMLchunk chunk = null;
-            HTMLchunk chunk2 = null;
+            HTMLchunk innerchunk = null;
             bool fh1 = false, fa = false;
             while ((chunk = p.ParseNext()) != null)
             {
@@ -84,20 +84,20 @@ namespace extObjects
                     case HTMLchunkType.Comment:
                         if (!p.bKeepRawHTML && !p.bAutoKeepComments) break;
                         HTMLparser innerparser = new HTMLparser(chunk.oHTML);
-                        while ((chunk2 = innerparser.ParseNext()) != null)
+                        while ((innerchunk = innerparser.ParseNext()) != null)
                         {
                             Application.DoEvents();
-                            switch (chunk2.oType)
+                            switch (innerchunk.oType)
                             {
                                 case HTMLchunkType.OpenTag:
 
-                                    if (chunk2.bHashMode)
+                                    if (innerchunk.bHashMode)
                                     {
-                                        if (chunk2.oParams.Count > 0)
+                                        if (innerchunk.oParams.Count > 0)
                                         {
-                                            foreach (string k in chunk2.oParams.Keys)
+                                            foreach (string k in innerchunk.oParams.Keys)
                                             {
-                                                string par = chunk2.oParams[k].ToString();
+                                                string par = innerchunk.oParams[k].ToString();
                                                 if (par.Length > 0 && par.Contains("v.aspx") && par.Contains("pageK="))
                                                 {
                                                     PageCodes.Add(par.Substring(par.IndexOf("pageK") + 6));
