@@ -18,7 +18,6 @@ namespace GhostSaver
             parser.pgRangeParser = new PageRangeParser();
 
             WebClientExtended client = new WebClientExtended();
-            client.Method = "GET";
             parser.LoadAndParsePage(client.DownloadString(parser.srcURL));
 
             Console.WriteLine(parser.DocTitle);
